@@ -225,7 +225,7 @@ namespace Dalrazo.Redes.Servicios
                 v_http.DefaultRequestHeaders.Clear();
                 HttpRequestMessage v_mensaje = new HttpRequestMessage();
                 v_mensaje.Method = p_metodo;
-                v_mensaje.RequestUri = new Uri(p_uri);
+                v_mensaje.RequestUri = new Uri(p_uri, UriKind.RelativeOrAbsolute);
                 if (p_cuerpo != null)
                 {
                     v_mensaje.Content = p_cuerpo;
@@ -302,7 +302,7 @@ namespace Dalrazo.Redes.Servicios
                 v_http.DefaultRequestHeaders.Clear();
                 HttpRequestMessage v_mensaje = new HttpRequestMessage();
                 v_mensaje.Method = p_metodo;
-                v_mensaje.RequestUri = new Uri(p_uri);
+                v_mensaje.RequestUri = new Uri(p_uri, UriKind.RelativeOrAbsolute);
                 if (p_cuerpo != null)
                 {
                     v_mensaje.Content = p_cuerpo;
