@@ -266,7 +266,7 @@ namespace Dalrazo.Redes.Servicios
                     }
                 }
 
-                HttpResponseMessage v_respuesta_web = v_http.Send(v_mensaje);
+                using HttpResponseMessage v_respuesta_web = v_http.Send(v_mensaje);
                 if (!v_respuesta_web.IsSuccessStatusCode)
                 {
                     throw new HttpRequestException(v_respuesta_web.ReasonPhrase ?? "");
@@ -343,7 +343,7 @@ namespace Dalrazo.Redes.Servicios
                     }
                 }
                 
-                HttpResponseMessage v_respuesta_web = await v_http.SendAsync(v_mensaje);
+                using HttpResponseMessage v_respuesta_web = await v_http.SendAsync(v_mensaje);
                 if (!v_respuesta_web.IsSuccessStatusCode)
                 {
                     throw new HttpRequestException(v_respuesta_web.ReasonPhrase ?? "");
