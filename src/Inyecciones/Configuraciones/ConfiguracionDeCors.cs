@@ -12,7 +12,7 @@ namespace Dalrazo.Inyecciones.Configuraciones
     {
 
 
-        public static void ConfiguraCors(this IServiceCollection p_servicios, Dalrazo.Redes.Configuraciones.OpcionesDeInyeccionDeCors p_opciones)
+        public static void ConfiguraCors(this IServiceCollection p_servicios, OpcionesDeInyeccionDeCors p_opciones)
         {
             p_opciones.Configura(p_servicios);
         }
@@ -24,7 +24,7 @@ namespace Dalrazo.Inyecciones.Configuraciones
         }
 
 
-        public static Dalrazo.Redes.Configuraciones.OpcionesDeInyeccionDeCors Cors(this ProveedorDeOpcionesDeInyeccion p_proveedor)
+        public static OpcionesDeInyeccionDeCors Cors(this ProveedorDeOpcionesDeInyeccion p_proveedor)
         {
             OpcionesDeInyeccionDeCors opciones = p_proveedor.Dame<OpcionesDeInyeccionDeCors>();
             // On first use a new instance is stored, so later calls to Cors() return that same

@@ -80,7 +80,7 @@ namespace Dalrazo.Redes.Configuraciones
             /// <summary>
             /// The action is only stored here; it runs once the CORS options are built.
             /// </summary>
-            public Configuracion(System.Action<Microsoft.AspNetCore.Cors.Infrastructure.CorsPolicyBuilder> p_opciones)
+            public Configuracion(Action<CorsPolicyBuilder> p_opciones)
             {
                 this.opciones = p_opciones;
             }
