@@ -266,15 +266,15 @@ namespace Dalrazo.Redes.Servicios
                     }
                 }
 
-                using HttpResponseMessage v_respuesta_web = v_http.Send(v_mensaje);
-                if (!v_respuesta_web.IsSuccessStatusCode)
+                using HttpResponseMessage v_respuestaWeb = v_http.Send(v_mensaje);
+                if (!v_respuestaWeb.IsSuccessStatusCode)
                 {
-                    throw new HttpRequestException(v_respuesta_web.ReasonPhrase ?? "");
+                    throw new HttpRequestException(v_respuestaWeb.ReasonPhrase ?? "");
                 }
                 
-                using (Stream v_respuestaWeb = v_respuesta_web.Content.ReadAsStream())
+                using (Stream v_flujo = v_respuestaWeb.Content.ReadAsStream())
                 {
-                    using (StreamReader v_reader = new StreamReader(v_respuestaWeb, Encoding.UTF8))
+                    using (StreamReader v_reader = new StreamReader(v_flujo, Encoding.UTF8))
                     {
                         v_respuesta = v_reader.ReadToEnd();
                     }
@@ -343,15 +343,15 @@ namespace Dalrazo.Redes.Servicios
                     }
                 }
                 
-                using HttpResponseMessage v_respuesta_web = await v_http.SendAsync(v_mensaje);
-                if (!v_respuesta_web.IsSuccessStatusCode)
+                using HttpResponseMessage v_respuestaWeb = await v_http.SendAsync(v_mensaje);
+                if (!v_respuestaWeb.IsSuccessStatusCode)
                 {
-                    throw new HttpRequestException(v_respuesta_web.ReasonPhrase ?? "");
+                    throw new HttpRequestException(v_respuestaWeb.ReasonPhrase ?? "");
                 }
                 
-                using (Stream v_respuestaWeb = v_respuesta_web.Content.ReadAsStream())
+                using (Stream v_flujo = v_respuestaWeb.Content.ReadAsStream())
                 {
-                    using (StreamReader v_reader = new StreamReader(v_respuestaWeb, Encoding.UTF8))
+                    using (StreamReader v_reader = new StreamReader(v_flujo, Encoding.UTF8))
                     {
                         v_respuesta = v_reader.ReadToEnd();
                     }
